@@ -157,7 +157,9 @@ namespace UnityEngine {
         /// unit of a resting one hands it its velocity.
         /// </summary>
         static void Physics() {
-            foreach (Rigidbody body in Bodies()) {
+            List<Rigidbody> bodies = objects.Select(o => o.rigidbody)
+                                     .Where(b => b != null && !b.isKinematic && b.transform.parent == null).ToList();
+            foreach (Rigidbody body in bodies) {
                 if (body.IsSleeping()) {
                     continue;
                 }
@@ -170,18 +172,13 @@ namespace UnityEngine {
                     body.velocity = Vector3.zero;
                 }
                 body.transform.position = to;
-                foreach (Rigidbody other in Bodies()) {
+                foreach (Rigidbody other in bodies) {
                     Vector3 at = other.transform.position;
                     if (other != body && other.IsSleeping() && (at - from).magnitude > 1 && (at - to).magnitude <= 1) {
                         other.velocity = velocity;
                     }
                 }
             }
-        }
-
-        static List<Rigidbody> Bodies() {
-            return objects.Select(o => o.rigidbody)
-                   .Where(b => b != null && !b.isKinematic && b.transform.parent == null).ToList();
         }
     }
 }
