@@ -64,14 +64,13 @@ public static class Host {
 
     /// <summary>
     /// One frame; in a frame in which the arm turned forward to or past the aim, the limiter's
-    /// trigger reaches the scoop. The arm never stands below 0: a swing back that overshoots it
-    /// snaps to rest, which is no forward turn.
+    /// trigger reaches the scoop.
     /// </summary>
     public static void Step() {
         scoop arm = GameObject.Find("scoop").GetComponent<scoop>();
         float before = arm.rAngle;
         Engine.Frame();
-        if (arm.rAngle > Math.Max(before, 0) && arm.rAngle >= arm.limitAngle) {
+        if (arm.rAngle > before && arm.rAngle >= arm.limitAngle) {
             arm.OnTriggerEnter(GameObject.Find("limiter").GetComponent<Collider>());
         }
     }

@@ -14,10 +14,10 @@ public class CameraController : MonoBehaviour {
             }
         }
         if (Input.touchCount > 0) {
-            TouchX = (int) Input.GetTouch(0).position.x;
+            TouchX = (int) (Input.GetTouch(0).position.x * 720 / Screen.width);
             TouchY = (int) Input.GetTouch(0).position.y;
         } else {
-            TouchX = (int) Input.mousePosition.x;
+            TouchX = (int) (Input.mousePosition.x * 720 / Screen.width);
             TouchY = (int) Input.mousePosition.y;
         }
         // While following a shot, the camera copies the tracked ball's z, but only while that z is
@@ -66,8 +66,8 @@ public class CameraController : MonoBehaviour {
     }
     public void OnGUI() {
         GUI.skin = gSkin;
-        // The GUI is laid out on a 720 by 540 grid and scaled to the screen, so the 669 threshold
-        // in Update is a raw screen pixel and matches the GUI strip only at that resolution.
+        // The GUI is laid out on a 720 by 540 grid and scaled to the screen; Update takes TouchX into
+        // that grid, so the 669 threshold matches the GUI strip.
         GUI.matrix = Matrix4x4.Scale(
             new Vector3(Screen.width / 720f,
                         Screen.height / 540f, 1));

@@ -89,6 +89,9 @@ public class scoop : MonoBehaviour {
     /// Any trigger contact during the swing releases the ball and hands it to physics.
     /// </summary>
     public void OnTriggerEnter(Collider col) {
+        if (!shooting) {
+            return;
+        }
         shooting = false;
         resetCat = true;
         // Resets the swing speed for the next shot; Start sets 10 for the first.

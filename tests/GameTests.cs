@@ -101,6 +101,12 @@ public class GameTests {
         Assert.Equal(20.2, Cam.position.z, 2);
         Do("wait 4");
         Assert.Equal(50, Cam.position.z);
+        NewGame();
+        Screen.width = 1440;
+        Do("move 720 270");
+        Do("wait 1");
+        Screen.width = 720;
+        Assert.Equal(0, Cam.position.z);
     }
 
     [Fact]
