@@ -34,27 +34,21 @@ public class scoop : MonoBehaviour {
         rAngle = 0;
         index = 10;
         canShoot = true;
-        Vector3 _ivector = GameObject.Find("ballstart")
-                           .transform.position;
         // The first ball sits kinematic and parented to the launcher, so it turns with it until
         // released.
         b = (GameObject) Object.Instantiate(ball,
-                _ivector,
+                GameObject.Find("ballstart").transform.position,
                 Quaternion.identity);
         b.rigidbody.isKinematic = true;
         b.transform.parent = gameObject.transform;
-        ((TrailRenderer) b.GetComponent(typeof (TrailRenderer)))
-        .time = 0;
-        (
-            (GameManager) GameObject.Find("game").GetComponent(
-                typeof (GameManager))).ResetGame();
+        b.GetComponent<TrailRenderer>().time = 0;
+        GameObject.Find("game").GetComponent<GameManager>().ResetGame();
     }
     public void Update() {
-        bool _isTrue = true;
-        if (shooting == _isTrue) {
+        if (shooting) {
             // While firing, the arm accelerates by adding 15 to its speed each frame, and it stops
             // turning at 170 degrees.
-            if (!(rAngle >= 170f)) {
+            if (rAngle < 170f) {
                 index += 15;
                 rAngle += index * Time.deltaTime;
                 transform.rotation =
@@ -69,7 +63,7 @@ public class scoop : MonoBehaviour {
                                                       0);
                 rAngle -= 150 * Time.deltaTime;
             } else {
-                transform.rotation = Quaternion.Euler(0, 0, 0);
+                transform.rotation = Quaternion.identity;
                 rAngle = 0;
                 resetCat = false;
                 canShoot = true;
@@ -78,9 +72,7 @@ public class scoop : MonoBehaviour {
                         Quaternion.identity);
                 b.rigidbody.isKinematic = true;
                 b.transform.parent = gameObject.transform;
-                ((TrailRenderer) b.GetComponent(typeof (
-                    TrailRenderer))
-                 ).time = 0;
+                b.GetComponent<TrailRenderer>().time = 0;
                 canShoot = true;
             }
         }
@@ -98,8 +90,7 @@ public class scoop : MonoBehaviour {
         index = 15;
         b.transform.parent = null;
         b.rigidbody.isKinematic = false;
-        ((TrailRenderer) b.GetComponent(typeof (TrailRenderer))).time =
-            0.3f;
+        b.GetComponent<TrailRenderer>().time = 0.3f;
         // The impulse is along the ball's local Y axis, so the launch direction follows the arm's
         // angle at the moment of release.
         b.rigidbody.AddRelativeForce(0, shootForce, 0,
@@ -112,7 +103,7 @@ public class scoop : MonoBehaviour {
         GUI.matrix = Matrix4x4.Scale(
             new Vector3(Screen.width / 720f,
                         Screen.height / 540f, 1));
-        if ((!GameManager.gameOver) & (!GameManager.levelWon) &&
+        if ((!GameManager.gameOver) && (!GameManager.levelWon) &&
                 (GameManager.ballsLeft > 0)) {
             // Aim and fire controls show only while the camera rests at z = 0 and the help panel
             // is closed.
