@@ -27,9 +27,7 @@ public class GameManager : MonoBehaviour {
         showPreview = false;
     }
     public void Start() {
-        GameObject[] _gameObjects = null;
-        _gameObjects = GameObject.FindGameObjectsWithTag("wall");
-        wallNo = _gameObjects.Length;
+        wallNo = GameObject.FindGameObjectsWithTag("wall").Length;
     }
     public void Update() {
         if (!gameOver && !levelWon) {
@@ -40,7 +38,7 @@ public class GameManager : MonoBehaviour {
             }
             if (check) {
                 if (t < 9f) {
-                    t += 1 * Time.deltaTime;
+                    t += Time.deltaTime;
                 } else {
                     // After the grace period, any standing wall means the level is lost.
                     CheckWon();
@@ -56,11 +54,11 @@ public class GameManager : MonoBehaviour {
                                   "cam2");
             if (_cam != null) {
                 if (showPreview) {
-                    _cam.GetComponent < Camera > ().depth =
+                    _cam.GetComponent<Camera>().depth =
                         -2f;
                     showPreview = false;
                 } else {
-                    _cam.GetComponent < Camera > ().depth =
+                    _cam.GetComponent<Camera>().depth =
                         1f;
                     showPreview = true;
                 }
@@ -154,9 +152,7 @@ public class GameManager : MonoBehaviour {
         levelWon = false;
         check = false;
         t = 0f;
-        GameObject[] _gameObjects = null;
-        _gameObjects = GameObject.FindGameObjectsWithTag("wall");
-        wallNo = _gameObjects.Length;
+        wallNo = GameObject.FindGameObjectsWithTag("wall").Length;
         ballsLeft = ballsPerLevel[level];
         levelLoad = false;
     }
