@@ -23,9 +23,8 @@ public class CameraController : MonoBehaviour {
         // While following a shot, the camera copies the tracked ball's z, but only while that z is
         // positive.
         if ((tObject != null) && (tObject.transform.position.z > 0)) {
-            float _height = tObject.transform.position.z;
             Vector3 _newPos = transform.position;
-            _newPos.z = _height;
+            _newPos.z = tObject.transform.position.z;
             transform.position = _newPos;
         }
         // While no shot is being followed and the pointer is left of the 669 column, the camera
@@ -34,9 +33,8 @@ public class CameraController : MonoBehaviour {
             if (transform.position.z > 0) {
                 transform.Translate(-20 * Time.deltaTime, 0, 0);
             } else {
-                int _height = 0;
                 Vector3 _newPos = transform.position;
-                _newPos.z = _height;
+                _newPos.z = 0;
                 transform.position = _newPos;
             }
         }
@@ -46,9 +44,8 @@ public class CameraController : MonoBehaviour {
             if (transform.position.z < 50) {
                 transform.Translate(10 * Time.deltaTime, 0, 0);
             } else {
-                float _height = 50;
                 Vector3 _newPos = transform.position;
-                _newPos.z = _height;
+                _newPos.z = 50;
                 transform.position = _newPos;
             }
         }

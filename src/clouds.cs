@@ -7,9 +7,8 @@ public class clouds : MonoBehaviour {
         transform.Translate(-speed * Time.deltaTime, 0, 0);
         // Past z = 50 the cloud jumps back to z = -10, so it keeps crossing the scene.
         if (transform.position.z > 50) {
-            int _height = -10;
             Vector3 _newPos = transform.position;
-            _newPos.z = _height;
+            _newPos.z = -10;
             transform.position = _newPos;
         }
     }
