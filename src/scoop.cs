@@ -5,7 +5,7 @@ public class scoop : MonoBehaviour {
     private bool shooting;
     private bool resetCat;
     private bool resetCam;
-    private float index;
+    private float swingSpeed;
     private bool canShoot;
     private bool moveLeft;
     private bool moveRight;
@@ -32,7 +32,7 @@ public class scoop : MonoBehaviour {
     }
     public void Start() {
         rAngle = 0;
-        index = 10;
+        swingSpeed = 10;
         canShoot = true;
         // The first ball sits kinematic and parented to the launcher, so it turns with it until
         // released.
@@ -49,8 +49,8 @@ public class scoop : MonoBehaviour {
             // While firing, the arm accelerates by adding 15 to its speed each frame, and it stops
             // turning at 170 degrees.
             if (rAngle < 170f) {
-                index += 15;
-                rAngle += index * Time.deltaTime;
+                swingSpeed += 15;
+                rAngle += swingSpeed * Time.deltaTime;
                 transform.rotation =
                     Quaternion.Euler(rAngle, 0, 0);
             }
@@ -87,7 +87,7 @@ public class scoop : MonoBehaviour {
         shooting = false;
         resetCat = true;
         // Resets the swing speed for the next shot; Start sets 10 for the first.
-        index = 15;
+        swingSpeed = 15;
         b.transform.parent = null;
         b.rigidbody.isKinematic = false;
         b.GetComponent<TrailRenderer>().time = 0.3f;
